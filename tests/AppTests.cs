@@ -27,6 +27,8 @@ public class AppTests : IDisposable
 
     static byte[] Rgba(byte[] png) => ImageResult.FromMemory(png, ColorComponents.RedGreenBlueAlpha).Data;
 
+    (Color, Color) PopupColours() => (scene.Popup.myBGimage.color, scene.Popup.myText.color);
+
     static string Decode(byte[] rgba) => new BarcodeReaderGeneric().Decode(rgba, 256, 256, RGBLuminanceSource.BitmapFormat.RGBA32)?.Text;
 
     [Fact]
@@ -48,7 +50,7 @@ public class AppTests : IDisposable
         scene.QR.DisplayText.text = "earlier";
         scene.QR.GenerateQRfromButton();
         Assert.Equal("ERROR: Please enter some text!", scene.Popup.myText.text);
-        Assert.Equal((scene.Popup.BGColorError, scene.Popup.TextColorError), (scene.Popup.myBGimage.color, scene.Popup.myText.color));
+        Assert.Equal((scene.Popup.BGColorError, scene.Popup.TextColorError), PopupColours());
         Assert.Equal("", scene.QR.DisplayText.text);
         Assert.Empty(Directory.GetFiles(dataFolder, "*", SearchOption.AllDirectories));
     }
@@ -95,11 +97,11 @@ public class AppTests : IDisposable
         PopupBarScript.ShowPopupText("bad", PopupBarScript.DisplayTypes.Error);
         Assert.True(scene.Popup.myGameObject.activeSelf);
         Assert.Equal("PopupFromBottom", scene.Popup.myAnimator.state);
-        Assert.Equal((scene.Popup.BGColorError, scene.Popup.TextColorError), (scene.Popup.myBGimage.color, scene.Popup.myText.color));
+        Assert.Equal((scene.Popup.BGColorError, scene.Popup.TextColorError), PopupColours());
         PopupBarScript.ShowPopupText("good", PopupBarScript.DisplayTypes.Success);
-        Assert.Equal((scene.Popup.BGColorSuccess, scene.Popup.TextColorSuccess), (scene.Popup.myBGimage.color, scene.Popup.myText.color));
+        Assert.Equal((scene.Popup.BGColorSuccess, scene.Popup.TextColorSuccess), PopupColours());
         PopupBarScript.ShowPopupText("plain");
-        Assert.Equal(inspectorColours, (scene.Popup.myBGimage.color, scene.Popup.myText.color));
+        Assert.Equal(inspectorColours, PopupColours());
         Assert.Equal("plain", scene.Popup.myText.text);
     }
 
