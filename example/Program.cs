@@ -72,7 +72,7 @@ public record AppScene(MainScript GameManager, AutoScaleText Scaler, VersionInfo
 
     static void Main(string[] args)
     {
-        var scene = Load(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "QR Generator"));
+        var scene = Load(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "QR Generator"));
         Host.StartScene();
         scene.Print();
         foreach (var arg in args)
