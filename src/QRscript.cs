@@ -191,7 +191,9 @@ public class QRscript : MonoBehaviour
         // The same cleaned name is used here, so equal input overwrites the earlier file.
         System.IO.File.WriteAllBytes(path2 + ("QR_" + TempString + ".png"), bytes);
 
-        OpenPersistentDataPathFolder("GeneratedQR");
+        // Phones have no shell to open a folder; there the gallery copy above is the one to see.
+        if (!Application.isMobilePlatform)
+            OpenPersistentDataPathFolder("GeneratedQR");
 
 
     }

@@ -155,6 +155,7 @@ namespace UnityEngine
         public static string version { get; internal set; }
         public static string persistentDataPath { get; internal set; }
         public static string dataPath { get; internal set; }
+        public static bool isMobilePlatform { get; internal set; }
 
         // There is no browser here and nothing is sent: the URL is written out.
         public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
@@ -178,7 +179,10 @@ namespace UnityEngine
             Application.dataPath = Path.Combine(Environment.CurrentDirectory, "Assets");
             Screen.width = screenWidth;
             Screen.height = screenHeight;
+            Application.isMobilePlatform = false;
         }
+
+        public static bool MobilePlatform { set => Application.isMobilePlatform = value; }
 
         // Awake on every active component, then Start on every active component, as Unity starts a scene.
         public static void StartScene()

@@ -41,6 +41,10 @@ public class AppTests : IDisposable
         Assert.Equal("hello QR", scene.QR.DisplayText.text);
         Assert.Same(scene.QR.QRTexture, scene.QR.QRimage.sprite.texture);
         Assert.Equal(png, File.ReadAllBytes(Path.Combine(dataFolder, "Gallery", "HGQRcodes", "QR_helloQR.png")));
+        // A phone opens no folder, so the press ends in the success popup.
+        Host.MobilePlatform = true;
+        scene.QR.GenerateQRfromButton();
+        Assert.Equal("QR Code saved!", scene.Popup.myText.text);
     }
 
     [Fact]
