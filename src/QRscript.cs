@@ -107,6 +107,8 @@ public class QRscript : MonoBehaviour
         {
 
 
+            if (QRTexture != null) { Destroy(QRimage.sprite); Destroy(QRTexture); }
+
             // generate and attach to reason the texture
             QRTexture = GenerateQR(textToGenerate);
 

@@ -14,7 +14,7 @@ namespace UnityEngine
         internal DateTime? destroyAt;
 
         // Unity removes the object once t seconds have passed; from then on it counts as gone.
-        public static void Destroy(Object obj, float t) => obj.destroyAt = DateTime.UtcNow.AddSeconds(t);
+        public static void Destroy(Object obj, float t = 0) => obj?.destroyAt = DateTime.UtcNow.AddSeconds(t);
     }
 
     public class GameObject : Object
