@@ -56,7 +56,6 @@ public class QRscript : MonoBehaviour
         // The 256 by 256 size here must match the sprite rect in GenerateQRfromButton and the
         // encoder size.
         Texture2D encoded = new Texture2D(256, 256);
-        var BGColor32 = new Color32();
 
 
         var newColors = EncodeTextToQR(text, encoded.width, encoded.height);
@@ -71,13 +70,11 @@ public class QRscript : MonoBehaviour
             if (newColour32.r == 0 && newColour32.g == 0 && newColour32.b == 0)
             {
 
-                BGColor32 = QRcolor; 
-                newColors[i] = BGColor32; //New Black pixel color                
+                newColors[i] = QRcolor; //New Black pixel color
             }
             else
             {
-                BGColor32 = BGcolor;
-                newColors[i] = BGColor32; // New White pixel color
+                newColors[i] = BGcolor; // New White pixel color
             }
         }
 
