@@ -35,16 +35,13 @@ public class QRscript : MonoBehaviour
 
         var newQRwriter = new BarcodeWriter
         {
-            Format = BarcodeFormat.QR_CODE
+            Format = BarcodeFormat.QR_CODE,
+            Options = new QrCodeEncodingOptions
+            {
+                Height = height,
+                Width = width
+            }
         };
-        
-        var Opt = new QrCodeEncodingOptions
-        {
-
-            Height = height,
-            Width = width
-        };
-        newQRwriter.Options = Opt;
 
         return newQRwriter.Write(textForEncoding);
 
