@@ -50,8 +50,7 @@ public class QRscript : MonoBehaviour
 
     public Texture2D GenerateQR(string text)
     {
-        // The 256 by 256 size here must match the sprite rect in GenerateQRfromButton and the
-        // encoder size.
+        // The encoder and the sprite rect in GenerateQRfromButton take their size from this texture.
         Texture2D encoded = new Texture2D(256, 256);
 
 
@@ -111,7 +110,7 @@ public class QRscript : MonoBehaviour
 
 
             // Create a sprite out of the raw texture and assign it to a sprite containter (an UI image in this case)
-            QRimage.sprite = Sprite.Create(QRTexture, new Rect(0, 0, 256, 256), new Vector2());
+            QRimage.sprite = Sprite.Create(QRTexture, new Rect(0, 0, QRTexture.width, QRTexture.height), new Vector2());
 
 
             // Saving runs before the success popup, so an exception while writing the file stops
