@@ -152,18 +152,18 @@ public class QRscript : MonoBehaviour
 
 
         //script to format given text correctly for a filename
-        string TempString = URLinputField.text.Replace("https", "");
-        TempString = TempString.Replace("http", "");
-        TempString = TempString.Replace("www.", "");
+        string fileNameText = URLinputField.text.Replace("https", "");
+        fileNameText = fileNameText.Replace("http", "");
+        fileNameText = fileNameText.Replace("www.", "");
 
 
         // Only ASCII letters and digits stay, so input with none of them saves as "QR_.png" and
         // overwrites the last such file.
-        TempString = System.Text.RegularExpressions.Regex.Replace(TempString, @"[^a-zA-Z0-9]", "");
+        fileNameText = System.Text.RegularExpressions.Regex.Replace(fileNameText, @"[^a-zA-Z0-9]", "");
 
 
         // The gallery save takes a callback; the local copy below runs without waiting for it.
-        NativeGallery.SaveImageToGallery(bytes, "HGQRcodes", "QR_" + TempString + ".png", (bool success, string path) =>
+        NativeGallery.SaveImageToGallery(bytes, "HGQRcodes", "QR_" + fileNameText + ".png", (bool success, string path) =>
         {
 
             // not using the handler so could write something here later.
@@ -176,15 +176,15 @@ public class QRscript : MonoBehaviour
 
 
 
-        var path2 = Application.persistentDataPath + "/GeneratedQR/";
+        var folderPath = Application.persistentDataPath + "/GeneratedQR/";
 
-        if (!System.IO.Directory.Exists(path2))
+        if (!System.IO.Directory.Exists(folderPath))
         {
-            System.IO.Directory.CreateDirectory(path2);
+            System.IO.Directory.CreateDirectory(folderPath);
         }
 
         // The same cleaned name is used here, so equal input overwrites the earlier file.
-        System.IO.File.WriteAllBytes(path2 + ("QR_" + TempString + ".png"), bytes);
+        System.IO.File.WriteAllBytes(folderPath + ("QR_" + fileNameText + ".png"), bytes);
 
         // Phones have no shell to open a folder; there the gallery copy above is the one to see.
         if (!Application.isMobilePlatform)
